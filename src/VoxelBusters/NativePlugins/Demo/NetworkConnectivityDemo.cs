@@ -1,0 +1,9 @@
+using UnityEngine;
+using VoxelBusters.Utility.UnityGUI.MENU;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+    public class NetworkConnectivityDemo : NPDisabledFeatureDemo 
+	{
+    }
+}
