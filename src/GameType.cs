@@ -1,0 +1,9 @@
+public enum GameType
+{
+    CHARADES,
+    MILLION,
+    THREEINFIVE,
+    WOULDYOURATHER,
+    DRINKIF,
+    HUMDINGER
+}
