@@ -186,7 +186,7 @@ public class JobTests : SceneTest
         Assert.Equal(3, FirebaseConnector.madePurchases);
         Assert.True(scene.menu.drinkIfObject.activeSelf && scene.menu.drinkIf.isOn && scene.menu.DrinkIfEnabled);
         Assert.True(scene.menu.humdingerObject.activeSelf && scene.menu.humdinger.isOn && scene.menu.HumdingerEnabled);
-        Assert.True(PlayerPrefs.HasKey(MainScene.CampingID));
+        Assert.True(PlayerPrefs.HasKey(MainScene.DrinkIfID) && PlayerPrefs.HasKey(MainScene.HumdingerID) && PlayerPrefs.HasKey(MainScene.CampingID));
     }
 
     [Fact]
