@@ -86,9 +86,9 @@ public class MainScene
             Item(StoreItemType.GAMEMODE, "Drink If...", "Everyone the statement applies to must drink!", DrinkIfID, menu.ActivateDrinkIf),
         };
 
-        // The round: prompt, countdown on the fire timer, pass screen.
+        // The round: prompt, countdown on the fire timer, pass screen, left shown as laid out; the game hides them as it loads.
         GameObject text = Child("Text", canvas);
-        game.text = Hidden(text);
+        game.text = text.AddComponent<CanvasGroup>();
         game.gameAnimation = text.AddComponent<Animation>();
         game.gameAnimation.AddClip("GameText", 1, t => FadeIn(game.text, t));
         game.askText = Label("Ask", text);
@@ -101,7 +101,7 @@ public class MainScene
         scene.AddButton("skip", text, game.OnSkipClicked);
 
         GameObject timer = Child("Timer", canvas);
-        game.timer = Hidden(timer);
+        game.timer = timer.AddComponent<CanvasGroup>();
         FireTimer fireTimer = timer.AddComponent<FireTimer>();
         fireTimer.fire = Child("Fire", timer).transform;
         fireTimer.sparks = Child("Sparks", timer).transform;
@@ -112,7 +112,7 @@ public class MainScene
         scene.AddButton("done", timer, game.OnClickTimerDone);
 
         GameObject pass = Child("Pass", canvas);
-        game.pass = Hidden(pass);
+        game.pass = pass.AddComponent<CanvasGroup>();
         game.passAnimation = pass.AddComponent<Animation>();
         game.passAnimation.AddClip("PassAnimation", 1, t => FadeIn(game.pass, t));
         AnimationSounds sounds = Child("Sounds", pass).AddComponent<AnimationSounds>();
@@ -174,14 +174,6 @@ public class MainScene
     }
 
     static Text Label(string name, GameObject parent) => Child(name, parent).AddComponent<Text>();
-
-    static CanvasGroup Hidden(GameObject gameObject)
-    {
-        CanvasGroup group = gameObject.AddComponent<CanvasGroup>();
-        group.alpha = 0;
-        group.blocksRaycasts = false;
-        return group;
-    }
 
     static void FadeIn(CanvasGroup group, float t)
     {

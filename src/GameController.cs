@@ -55,7 +55,7 @@ public class GameController : SingletonComponent<GameController>
         base.Awake();
 
         GameRunning = false;
-        ResetGame();
+        StartCoroutine(ResetGame());
     }
 
     public void BeginGame(List<GameType> enabledGames)

@@ -14,6 +14,8 @@ public class JobTests : SceneTest
     public void Play_FadesTheMenuAndShowsARoundOfAnEnabledMode()
     {
         Start(NoThreeInFive, NoLotto, NoRather);
+        Wait(0.2f);
+        Assert.DoesNotContain(new[] { "timer", "skip", "done", "pass" }, scene.Tap);
         Tap("start");
         Wait(4);
 
