@@ -10,7 +10,7 @@ public class SingletonComponent<T> : MonoBehaviour where T : UnityEngine.Object
         {
             if (instance == null)
             {
-                Debug.LogWarningFormat("[SingletonComponent] Returning null instance for component of type {0}.", new object[] { typeof(T) });
+                Debug.LogWarningFormat("[SingletonComponent] Returning null instance for component of type {0}.", typeof(T));
             }
             return instance;
         }
