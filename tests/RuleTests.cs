@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that play rests on: the CSV reader, the decks and the store's order.</summary>
 public class RuleTests : SceneTest
 {
     static List<List<string>> Read(string text)

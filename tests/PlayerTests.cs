@@ -5,10 +5,10 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>One test a job of shared/DESIGN.md, through the scene that the start builds.</summary>
-public class JobTests : SceneTest
+/// <summary>What a player does, through the scene that the start builds.</summary>
+public class PlayerTests : SceneTest
 {
-    const string OnlyThreeInFive = "charades=0", NoLotto = "lotto=0", NoRather = "rather=0", NoThreeInFive = "threeInFive=0";
+    const string NoCharades = "charades=0", NoLotto = "lotto=0", NoRather = "rather=0", NoThreeInFive = "threeInFive=0";
 
     [Fact]
     public void Play_FadesTheMenuAndShowsARoundOfAnEnabledMode()
@@ -29,7 +29,7 @@ public class JobTests : SceneTest
     [Fact]
     public void Play_WithNoModeEnabled_DrawsFromAllSix()
     {
-        Start("charades=0", NoThreeInFive, NoLotto, NoRather);
+        Start(NoCharades, NoThreeInFive, NoLotto, NoRather);
         Tap("start");
         Wait(4);
 
@@ -40,8 +40,8 @@ public class JobTests : SceneTest
 
     [Theory]
     [InlineData("Charades", "31", NoThreeInFive, NoLotto, NoRather)]
-    [InlineData("3 in 5", "6", OnlyThreeInFive, NoLotto, NoRather)]
-    [InlineData("Humdinger", "31", "charades=0", NoThreeInFive, NoLotto, NoRather, "humdinger=1")]
+    [InlineData("3 in 5", "6", NoCharades, NoLotto, NoRather)]
+    [InlineData("Humdinger", "31", NoCharades, NoThreeInFive, NoLotto, NoRather, "humdinger=1")]
     public void TimedRound_StartTimerCountsDownFromTheModesTime(string title, string first, params string[] prefs)
     {
         Start(prefs);
@@ -58,7 +58,7 @@ public class JobTests : SceneTest
     [Fact]
     public void TimedRound_VibratesSoundsAndShowsPass_AndDoneEndsItEarly()
     {
-        Start(OnlyThreeInFive, NoLotto, NoRather);
+        Start(NoCharades, NoLotto, NoRather);
         Tap("start");
         Wait(4);
         Tap("timer");
@@ -82,7 +82,7 @@ public class JobTests : SceneTest
     [Fact]
     public void UntimedRound_DoneShowsPass_AndPassStartsTheNextRound()
     {
-        Start("charades=0", NoThreeInFive, NoLotto);
+        Start(NoCharades, NoThreeInFive, NoLotto);
         Tap("start");
         Wait(4);
         Assert.Equal("Done", scene.game.doneTimerText.text);
@@ -234,7 +234,7 @@ public class JobTests : SceneTest
     [Fact]
     public void Analytics_StoreSuggestionsRateShareModesLeftOutAndRoundsPlayed()
     {
-        Start("charades=0", NoLotto);
+        Start(NoCharades, NoLotto);
         Tap("store");
         Wait(1);
         Tap("back store", "suggestions", "rate", "share", "start");
